@@ -45,7 +45,7 @@ namespace IXVEVO.TouchpointAnalyticsClient.Providers.DeviceConsent{
             {
                 var msg = "Error reading consent: " + e.Message;
                 LOG.Warn(msg, e);
-                LogWindowsEventWarning(msg + e.Message, Ov.WindowsEventCodes.DEVICE_CONSENT_CLIENT_READ_ERROR);
+                LogWindowsEventWarning(msg, Ov.WindowsEventCodes.DEVICE_CONSENT_CLIENT_READ_ERROR);
             }
             return null;
         }

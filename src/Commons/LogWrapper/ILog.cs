@@ -1,0 +1,9 @@
+using System;
+
+namespace IXVEVO.TouchpointAnalyticsClient.Commons.LogWrapper
+{
+    public interface ILog
+    {
+        void Warn(string message, Exception exception);
+    }
+}
