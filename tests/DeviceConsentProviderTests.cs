@@ -59,8 +59,10 @@ namespace IXVEVO.TouchpointAnalyticsClient.Tests
             Console.SetError(events);
             Run();
             Assert.Empty(collected);
-            Assert.Equal("WARN", Assert.Single(appender.GetEvents()).Level.Name);
-            Assert.StartsWith($"DeviceConsent Warning {(int) WindowsEventCodes.DEVICE_CONSENT_CLIENT_READ_ERROR}: Error reading consent", events.ToString());
+            var warning = Assert.Single(appender.GetEvents());
+            Assert.Equal("WARN", warning.Level.Name);
+            Assert.StartsWith("Error reading consent", warning.RenderedMessage);
+            Assert.Equal($"DeviceConsent Warning {(int) WindowsEventCodes.DEVICE_CONSENT_CLIENT_READ_ERROR}: {warning.RenderedMessage}", events.ToString().Trim());
         }
 
         [Fact]
