@@ -2,8 +2,8 @@ using System;
 using IXVEVO.TouchpointAnalyticsClient.Commons;
 using IXVEVO.TouchpointAnalyticsClient.Commons.Interfaces;
 using IXVEVO.TouchpointAnalyticsClient.Commons.LogWrapper;
-using Ov = IXVEVO.TouchpointAnalyticsClient.Commons.Objects;
-using Dc = IXVEVO.TouchpointAnalyticsClient.DataClasses.DeviceConsent;
+using IXVEVO.TouchpointAnalyticsClient.Commons.Objects;
+using IXVEVO.TouchpointAnalyticsClient.DataClasses.DeviceConsent;
 
 namespace IXVEVO.TouchpointAnalyticsClient.Providers.DeviceConsent{
 
@@ -13,9 +13,9 @@ namespace IXVEVO.TouchpointAnalyticsClient.Providers.DeviceConsent{
 
         public override string Name => "DeviceConsent";
 
-        public override Type DataClassType => typeof(Dc.DeviceConsentDataClass);
+        public override Type DataClassType => typeof(DeviceConsentDataClass);
 
-        public override Ov.WindowsEventCodes DefaultErrorCode => Ov.WindowsEventCodes.DEVICE_CONSENT_CLIENT_ERROR;
+        public override WindowsEventCodes DefaultErrorCode => WindowsEventCodes.DEVICE_CONSENT_CLIENT_ERROR;
 
         /// <summary>
         /// If the read fails, the record is null and nothing is collected. The exception does not
@@ -23,10 +23,10 @@ namespace IXVEVO.TouchpointAnalyticsClient.Providers.DeviceConsent{
         /// </summary>
         public override void CollectNewDataClasses(ProviderStateFile providerStateFile, IDataClassCollector dataClassCollector)
         {
-            Ov.ConsentRecord consentRecord = GetConsentRecord();
+            ConsentRecord consentRecord = GetConsentRecord();
             if(consentRecord != null)
             {
-                CollectIfNew(new Dc.DeviceConsentDataClass(consentRecord), providerStateFile, dataClassCollector);
+                CollectIfNew(new DeviceConsentDataClass(consentRecord), providerStateFile, dataClassCollector);
             }
         }
 
@@ -35,17 +35,17 @@ namespace IXVEVO.TouchpointAnalyticsClient.Providers.DeviceConsent{
         /// raised as an event warning with code DEVICE_CONSENT_CLIENT_READ_ERROR, and turned into
         /// null.
         /// </summary>
-        protected virtual Ov.ConsentRecord GetConsentRecord()
+        protected virtual ConsentRecord GetConsentRecord()
         {
             try
             {
-                return Ov.ConsentRecord.Load();
+                return ConsentRecord.Load();
             }
             catch(Exception e)
             {
                 var msg = "Error reading consent: " + e.Message;
                 LOG.Warn(msg, e);
-                LogWindowsEventWarning(msg, Ov.WindowsEventCodes.DEVICE_CONSENT_CLIENT_READ_ERROR);
+                LogWindowsEventWarning(msg, WindowsEventCodes.DEVICE_CONSENT_CLIENT_READ_ERROR);
             }
             return null;
         }
